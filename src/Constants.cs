@@ -30,22 +30,6 @@ public struct CCM_Name_Value_Pair
 /// <remarks>
 ///     CDF: Confidential
 /// </remarks>
-public enum CCMIcaProfileStringOption
-{
-    ccm_preferredHostname
-}
-
-/// <remarks>
-///     CDF: Confidential
-/// </remarks>
-public enum CCMSecurityOption
-{
-    ccm_securityPasswordOption // UserPasswdPromptMode
-}
-
-/// <remarks>
-///     CDF: Confidential
-/// </remarks>
 public enum RectType
 {
     RC_REGION, // (default) region, window pixel coordinates

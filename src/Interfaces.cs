@@ -752,6 +752,15 @@ interface IConnectionCtrl7 : IConnectionCtrl6
     );
 }
 
+// The coclass interface of ConnectionCtrlClass: it shares the GUID of its default interface
+// IConnectionCtrl7 and adds no slots of its own.
+[ComImport]
+[Guid("A9C9BAB6-B5E7-406B-A7C6-00426BEDBD48")]
+[CoClass(typeof(ConnectionCtrlClass))]
+interface ConnectionCtrl : IConnectionCtrl7
+{
+}
+
 // COM specific
 [ComImport]
 [Guid("B196B286-BAB4-101A-B69C-00AA00341D07")]
@@ -782,13 +791,13 @@ interface IConnectionPoint
     void Advise
     (
         [In] [MarshalAs(UnmanagedType.IUnknown)] object pUnkSink,
-        out uint pdwCookie
+        out int pdwCookie
     );
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     void Unadvise
     (
-        [In] uint dwCookie
+        [In] int dwCookie
     );
 
     [MethodImpl(MethodImplOptions.InternalCall)]

@@ -99,6 +99,17 @@ namespace Obrotro.CCM.ClientLibrary
     }
 
     /// <summary>
+    /// The coclass interface of CCMCtrlClass: it shares the GUID of its default interface ICCMCtrl2
+    /// and adds no slots of its own.
+    /// </summary>
+    [ComImport]
+    [Guid("9C25DF55-32BE-46E6-A0BE-844F4C937651")]
+    [CoClass(typeof(CCMCtrlClass))]
+    internal interface CCMCtrl : ICCMCtrl2
+    {
+    }
+
+    /// <summary>
     /// The two event methods are sink callbacks invoked by the native component, and their order
     /// sets their slots just as with the outgoing interfaces.
     /// </summary>
@@ -152,5 +163,16 @@ namespace Obrotro.CCM.ClientLibrary
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall)]
         void RemoteLockServer([In] int fLock);
+    }
+
+    /// <summary>
+    /// The coclass interface of CCMCtrlFactoryClass, with the GUID of its default interface
+    /// IClassFactory.
+    /// </summary>
+    [ComImport]
+    [Guid("00000001-0000-0000-C000-000000000046")]
+    [CoClass(typeof(CCMCtrlFactoryClass))]
+    internal interface CCMCtrlFactory : IClassFactory
+    {
     }
 }

@@ -97,6 +97,19 @@ namespace Obrotro.CCM.ClientLibrary
     internal delegate void IEvents_Application_OnApplicationEventEventHandler([In()] [MarshalAs(UnmanagedType.I4)] int hSession, [In()] [MarshalAs(UnmanagedType.I4)] int hApplication, [In()] [MarshalAs(UnmanagedType.I4)] CCMApplicationEventID eventID);
 
 
+    [ComImport()]
+    [Guid("90C733DC-157F-4FFF-A611-60C6ECEC1D59")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface IEvents_AzureADSSOn
+    {
+        /// <param name="clSessionID">Id of Connection Lease session.</param>
+        /// <param name="hSession">Session handle</param>
+        /// <param name="eventID">Event ID that is provided in the event. Possible values - <see cref="CCMAzureADSSOnEventID" /></param>
+        /// <param name="errorCode">Error code value.</param>
+        /// <param name="pAzureDeviceID">AzureADDeviceId string</param>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void OnAzureADSSOnEvent([In()] [MarshalAs(UnmanagedType.I4)] int clSessionID, [In()] [MarshalAs(UnmanagedType.I4)] int hSession, [In()] [MarshalAs(UnmanagedType.I4)] CCMAzureADSSOnEventID eventID, [In()] uint errorCode, [In()] [MarshalAs(UnmanagedType.LPStr)] string pAzureDeviceID);
+    }
     /// <summary>
     /// The source interface for the Azure AD single sign-on events.
     /// </summary>
@@ -155,6 +168,21 @@ namespace Obrotro.CCM.ClientLibrary
     internal delegate void IEvents_ConnectionCtrl_OnConnectionCtrlEventEventHandler([In()] [MarshalAs(UnmanagedType.I4)] int hConnection, [In()] [MarshalAs(UnmanagedType.I4)] CCMClientEventID eventID);
 
 
+    [ComImport()]
+    [Guid("84F40EE3-4EF6-495D-8A26-B4E5DD83E007")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface IEvents_ConnectionLease
+    {
+        /// <param name="RDClientHandle">Session handle</param>
+        /// <param name="EventSeverity">Severity of the event.</param>
+        /// <param name="CorrelationID">Correlation ID of the lease launch.</param>
+        /// <param name="Guid">Session GUID.</param>
+        /// <param name="WinStationId">WinStation ID.</param>
+        /// <param name="ConnectionLeaseStatus">Connection lease status.</param>
+        /// <param name="EventID">Event ID that is provided in the event. Possible values - <see cref="CCMConnectionLeaseEventID" /></param>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void OnConnectionLeaseEvent([In()] [MarshalAs(UnmanagedType.I4)] int RDClientHandle, [In()] [MarshalAs(UnmanagedType.I4)] int EventSeverity, [In()] [MarshalAs(UnmanagedType.LPStr)] string CorrelationID, [In()] [MarshalAs(UnmanagedType.LPStr)] string Guid, [In()] uint WinStationId, [In()] uint ConnectionLeaseStatus, [In()] [MarshalAs(UnmanagedType.I4)] CCMConnectionLeaseEventID EventID);
+    }
     /// <summary>
     /// The source interface for events ConnectionLease COM object.
     /// </summary>
@@ -164,12 +192,31 @@ namespace Obrotro.CCM.ClientLibrary
     internal interface IEvents_ConnectionLease_Event
     {
         /// <summary>
-        /// The delegate type for this event is declared elsewhere in the larger program. Its
-        /// signature must match the sink method of IEvents_ConnectionLease.
+        /// The delegate type for this event is declared below. Its signature must match the sink
+        /// method of IEvents_ConnectionLease.
         /// </summary>
         event IEvents_ConnectionLease_OnConnectionLeaseEventEventHandler OnConnectionLeaseEvent;
     }
+    /// <param name="RDClientHandle">Session handle</param>
+    /// <param name="EventSeverity">Severity of the event.</param>
+    /// <param name="CorrelationID">Correlation ID of the lease launch.</param>
+    /// <param name="Guid">Session GUID.</param>
+    /// <param name="WinStationId">WinStation ID.</param>
+    /// <param name="ConnectionLeaseStatus">Connection lease status.</param>
+    /// <param name="EventID">Event ID that is provided in the event. Possible values - <see cref="CCMConnectionLeaseEventID" /></param>
+    [ComVisible(false)]
+    internal delegate void IEvents_ConnectionLease_OnConnectionLeaseEventEventHandler([In()] [MarshalAs(UnmanagedType.I4)] int RDClientHandle, [In()] [MarshalAs(UnmanagedType.I4)] int EventSeverity, [In()] [MarshalAs(UnmanagedType.LPStr)] string CorrelationID, [In()] [MarshalAs(UnmanagedType.LPStr)] string Guid, [In()] uint WinStationId, [In()] uint ConnectionLeaseStatus, [In()] [MarshalAs(UnmanagedType.I4)] CCMConnectionLeaseEventID EventID);
 
+    [ComImport()]
+    [Guid("ABCAD60C-D071-4683-AC98-50AEB736B2A2")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface IEvents_PrivateICO
+    {
+        /// <param name="hSession">Session Handle</param>
+        /// <param name="eventID">Event ID that is provided in the event. Possible values - <see cref="CCMPrivateICOEventID" /></param>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void OnPrivateICOEvent([In()] [MarshalAs(UnmanagedType.I4)] int hSession, [In()] [MarshalAs(UnmanagedType.I4)] CCMPrivateICOEventID eventID);
+    }
     /// <summary>
     /// The source interface for private ICA events.
     /// </summary>
@@ -190,6 +237,16 @@ namespace Obrotro.CCM.ClientLibrary
     internal delegate void IEvents_PrivateICO_OnPrivateICOEventEventHandler([In()] [MarshalAs(UnmanagedType.I4)] int hSession, [In()] [MarshalAs(UnmanagedType.I4)] CCMPrivateICOEventID eventID);
 
 
+    [ComImport()]
+    [Guid("CBBF4AE1-AD1E-44B7-9C82-C04A1EDC5C6A")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface IEvents_SessionError
+    {
+        /// <param name="hSession">Session handle.</param>
+        /// <param name="eventID">Event ID that is provided in the event. Possible values - <see cref="CCMSessionErrorEventID" /></param>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void OnSessionErrorEvent([In()] [MarshalAs(UnmanagedType.I4)] int hSession, [In()] [MarshalAs(UnmanagedType.I4)] CCMSessionErrorEventID eventID);
+    }
     /// <summary>
     /// Event wrapper for session error notifications. Its handler delegate and provider type must
     /// match IEvents_SessionError member for member.
@@ -201,8 +258,22 @@ namespace Obrotro.CCM.ClientLibrary
     {
         event IEvents_SessionError_OnSessionErrorEventEventHandler OnSessionErrorEvent;
     }
+    /// <param name="hSession">Session handle.</param>
+    /// <param name="eventID">Event ID that is provided in the event. Possible values - <see cref="CCMSessionErrorEventID" /></param>
+    [ComVisible(false)]
+    internal delegate void IEvents_SessionError_OnSessionErrorEventEventHandler([In()] [MarshalAs(UnmanagedType.I4)] int hSession, [In()] [MarshalAs(UnmanagedType.I4)] CCMSessionErrorEventID eventID);
 
 
+    [ComImport()]
+    [Guid("A8424E71-33FB-44E7-BD7F-8A7795AB12FA")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface IEvents_SessionSharing
+    {
+        /// <param name="hSession">Session handle.</param>
+        /// <param name="eventID">Event ID that is provided in the event. Possible values - <see cref="CCMSessionSharingEventID" /></param>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void OnSessionSharingEvent([In()] [MarshalAs(UnmanagedType.I4)] int hSession, [In()] [MarshalAs(UnmanagedType.I4)] CCMSessionSharingEventID eventID);
+    }
     /// <summary>
     /// The source interface for the session sharing events.
     /// </summary>
@@ -217,6 +288,10 @@ namespace Obrotro.CCM.ClientLibrary
         /// </summary>
         event IEvents_SessionSharing_OnSessionSharingEventEventHandler OnSessionSharingEvent;
     }
+    /// <param name="hSession">Session handle.</param>
+    /// <param name="eventID">Event ID that is provided in the event. Possible values - <see cref="CCMSessionSharingEventID" /></param>
+    [ComVisible(false)]
+    internal delegate void IEvents_SessionSharing_OnSessionSharingEventEventHandler([In()] [MarshalAs(UnmanagedType.I4)] int hSession, [In()] [MarshalAs(UnmanagedType.I4)] CCMSessionSharingEventID eventID);
 
     /// <summary>
     /// The sink for session state changes. The eventID is marshaled as I4, so the enum's underlying
@@ -280,6 +355,11 @@ namespace Obrotro.CCM.ClientLibrary
         /// </summary>
         event IEvents_VirtualChannel_OnVirtualChannelEventEventHandler OnVirtualChannelEvent;
     }
+    /// <param name="hSession">Session handle</param>
+    /// <param name="pVirtualChannelName">Name of the Virtual Channel</param>
+    /// <param name="eventID">Event ID that is provided in the event. Possible values - <see cref="CCMVirtualChannelEventID" /></param>
+    [ComVisible(false)]
+    internal delegate void IEvents_VirtualChannel_OnVirtualChannelEventEventHandler([In()] [MarshalAs(UnmanagedType.I4)] int hSession, [In()] [MarshalAs(UnmanagedType.LPStr)] string pVirtualChannelName, [In()] [MarshalAs(UnmanagedType.I4)] CCMVirtualChannelEventID eventID);
 
 
     /// <summary>

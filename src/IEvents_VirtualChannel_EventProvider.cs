@@ -1,0 +1,149 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+using System.Collections;
+using System.Threading;
+
+namespace Obrotro.CCM.ClientLibrary
+{
+  /// <summary>
+  /// One connection point carries virtual channel events, with one advised sink per handler. The
+  /// connection point is released when the last handler is removed or on Dispose.
+  /// </summary>
+  internal sealed class IEvents_VirtualChannel_EventProvider : IEvents_VirtualChannel_Event, IDisposable
+  {
+    private WeakReference m_wkConnectionPointContainer;
+    private ArrayList m_aEventSinkHelpers;
+    private IConnectionPoint m_ConnectionPoint;
+
+    /// <summary>
+    /// Init is reached only while the connection point is null, and it starts a fresh sink list.
+    /// Target is null if the container has been collected.
+    /// </summary>
+    private void Init()
+    {
+      IConnectionPoint ppCP = (IConnectionPoint) null;
+      Guid riid = new Guid("{91602fd4-080e-44e5-bc6c-7aebb7c36f2d}");
+      ((IConnectionPointContainer) this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out ppCP);
+      this.m_ConnectionPoint = ppCP;
+      this.m_aEventSinkHelpers = new ArrayList();
+    }
+
+    public event IEvents_VirtualChannel_OnVirtualChannelEventEventHandler OnVirtualChannelEvent
+    {
+      add
+      {
+        bool lockTaken = false;
+        try
+        {
+          Monitor.Enter((object) this, ref lockTaken);
+          if (this.m_ConnectionPoint == null)
+            this.Init();
+          IEvents_VirtualChannel_SinkHelper virtualChannelSinkHelper = new IEvents_VirtualChannel_SinkHelper();
+          int pdwCookie = 0;
+          // The cookie is stored only after Advise succeeds, and a failure leaves the list
+          // unchanged.
+          this.m_ConnectionPoint.Advise((object) virtualChannelSinkHelper, out pdwCookie);
+          virtualChannelSinkHelper.m_dwCookie = pdwCookie;
+          virtualChannelSinkHelper.m_OnVirtualChannelEventDelegate = value;
+          this.m_aEventSinkHelpers.Add((object) virtualChannelSinkHelper);
+        }
+        finally
+        {
+          if (lockTaken)
+            Monitor.Exit((object) this);
+        }
+      }
+      remove
+      {
+        bool lockTaken = false;
+        try
+        {
+          Monitor.Enter((object) this, ref lockTaken);
+          if (this.m_aEventSinkHelpers == null)
+            return;
+          int count = this.m_aEventSinkHelpers.Count;
+          int index = 0;
+          if (0 >= count)
+            return;
+          do
+          {
+            IEvents_VirtualChannel_SinkHelper aEventSinkHelper = (IEvents_VirtualChannel_SinkHelper) this.m_aEventSinkHelpers[index];
+            // Only the first equal delegate is removed per call, so duplicates need one remove
+            // each.
+            if (aEventSinkHelper.m_OnVirtualChannelEventDelegate != null && aEventSinkHelper.m_OnVirtualChannelEventDelegate.Equals((object) value))
+            {
+              this.m_aEventSinkHelpers.RemoveAt(index);
+              this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
+              // count was taken before RemoveAt, so 1 means the last sink is gone. Releasing here
+              // means the next add looks up the connection point again.
+              if (count <= 1)
+              {
+                Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+                this.m_ConnectionPoint = (IConnectionPoint) null;
+                this.m_aEventSinkHelpers = (ArrayList) null;
+                break;
+              }
+              break;
+            }
+            ++index;
+          }
+          while (index < count);
+        }
+        finally
+        {
+          if (lockTaken)
+            Monitor.Exit((object) this);
+        }
+      }
+    }
+
+    public IEvents_VirtualChannel_EventProvider(object P_0)
+    {
+      this.m_wkConnectionPointContainer = new WeakReference((object) (IConnectionPointContainer) P_0, false);
+    }
+
+    /// <summary>
+    /// Only Dispose calls this method. It unadvises all sinks and releases the connection point,
+    /// and any exception during teardown is discarded.
+    /// </summary>
+    public void Finalize()
+    {
+      bool lockTaken = false;
+      try
+      {
+        Monitor.Enter((object) this, ref lockTaken);
+        if (this.m_ConnectionPoint == null)
+          return;
+        int count = this.m_aEventSinkHelpers.Count;
+        int index = 0;
+        if (0 < count)
+        {
+          do
+          {
+            IEvents_VirtualChannel_SinkHelper aEventSinkHelper = (IEvents_VirtualChannel_SinkHelper) this.m_aEventSinkHelpers[index];
+            this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
+            ++index;
+          }
+          while (index < count);
+        }
+        Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+      }
+      catch (Exception ex)
+      {
+      }
+      finally
+      {
+        if (lockTaken)
+          Monitor.Exit((object) this);
+      }
+    }
+
+    public void Dispose()
+    {
+      this.Finalize();
+      GC.SuppressFinalize((object) this);
+    }
+  }
+}

@@ -1,0 +1,32 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+
+namespace Obrotro.CCM.ClientLibrary
+{
+  /// <summary>
+  /// One sink is advised per handler, and each callback carries the client handle, the channel
+  /// name and the event id.
+  /// </summary>
+  [ClassInterface(ClassInterfaceType.None)]
+  [TypeLibType(TypeLibTypeFlags.FHidden)]
+  internal sealed class IEvents_VirtualChannel_SinkHelper : IEvents_VirtualChannel
+  {
+    public IEvents_VirtualChannel_OnVirtualChannelEventEventHandler m_OnVirtualChannelEventDelegate;
+    public int m_dwCookie;
+
+    public void OnVirtualChannelEvent(int RDClientHandle, string VirtualChannelName, CCMVirtualChannelEventID EventID)
+    {
+      // If no delegate is set, the callback is dropped.
+      if (this.m_OnVirtualChannelEventDelegate == null)
+        return;
+      this.m_OnVirtualChannelEventDelegate(RDClientHandle, VirtualChannelName, EventID);
+    }
+
+    internal IEvents_VirtualChannel_SinkHelper()
+    {
+      this.m_dwCookie = 0;
+      this.m_OnVirtualChannelEventDelegate = (IEvents_VirtualChannel_OnVirtualChannelEventEventHandler) null;
+    }
+  }
+}
