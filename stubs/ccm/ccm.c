@@ -162,7 +162,31 @@ static void **vtable(int slots, void *qi, void *addref, void *release)
     return v;
 }
 
-static pthread_mutex_t lock = PTHREAD_RECURSIVE_MUTEX_INITIALIZER_NP;
+/* Nothing calls into Mono while holding the lock: Mono's finalizer thread calls Release while it holds a
+ * lock of its own, which a sink's QueryInterface takes. Sinks let go of while an event is being raised
+ * are released once none is. */
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+static int raising;
+static void **dropped;
+static int ndropped;
+
+static void drop(void *sink) /* with the lock held */
+{
+    ndropped = grow(&dropped, ndropped, sizeof(void *));
+    dropped[ndropped - 1] = sink;
+}
+
+static void unlock_and_release_dropped(void)
+{
+    void **list = raising ? NULL : dropped;
+    int n = raising ? 0 : ndropped;
+    if (!raising)
+        dropped = NULL, ndropped = 0;
+    pthread_mutex_unlock(&lock);
+    for (int i = 0; i < n; i++)
+        RELEASE(list[i]);
+    free(list);
+}
 
 /* ---- The connection control ---- */
 
@@ -189,16 +213,16 @@ static HRESULT conn_qi(void *self, const GUID *iid, void **ppv)
         *ppv = &c->vtbl_ico;
     if (!*ppv)
         return E_NOINTERFACE;
-    c->refs++;
+    __atomic_add_fetch(&c->refs, 1, __ATOMIC_SEQ_CST);
     return S_OK;
 }
 
-static uint32_t conn_addref(void *self) { return ++((Conn *)self)->refs; }
+static uint32_t conn_addref(void *self) { return __atomic_add_fetch(&((Conn *)self)->refs, 1, __ATOMIC_SEQ_CST); }
 
 static uint32_t conn_release(void *self)
 {
     Conn *c = self;
-    int refs = --c->refs;
+    int refs = __atomic_sub_fetch(&c->refs, 1, __ATOMIC_SEQ_CST);
     if (refs == 0)
         free(c);
     return refs;
@@ -395,18 +419,18 @@ static HRESULT ctrl_qi(void *self, const GUID *iid, void **ppv)
         *ppv = &c->vtbl_cpc;
     else
         return E_NOINTERFACE;
-    c->refs++;
+    __atomic_add_fetch(&c->refs, 1, __ATOMIC_SEQ_CST);
     return S_OK;
 }
 
-static uint32_t ctrl_addref(void *self) { return ++((Ctrl *)self)->refs; }
+static uint32_t ctrl_addref(void *self) { return __atomic_add_fetch(&((Ctrl *)self)->refs, 1, __ATOMIC_SEQ_CST); }
 
 static uint32_t ctrl_release(void *self)
 {
     Ctrl *c = self;
-    pthread_mutex_lock(&lock);
-    int refs = --c->refs;
+    int refs = __atomic_sub_fetch(&c->refs, 1, __ATOMIC_SEQ_CST);
     if (refs == 0) {
+        pthread_mutex_lock(&lock);
         for (Ctrl **p = &ctrls; *p; p = &(*p)->next)
             if (*p == c) {
                 *p = c->next;
@@ -414,15 +438,15 @@ static uint32_t ctrl_release(void *self)
             }
         for (int i = 0; i < EV_COUNT; i++) {
             for (int j = 0; j < c->points[i].nsinks; j++)
-                RELEASE(c->points[i].sinks[j].sink);
+                drop(c->points[i].sinks[j].sink);
             free(c->points[i].sinks);
         }
+        unlock_and_release_dropped();
         for (int i = 0; i < c->nconns; i++)
             conn_release(c->conns[i]);
         free(c->conns);
         free(c);
     }
-    pthread_mutex_unlock(&lock);
     return refs;
 }
 
@@ -521,8 +545,8 @@ static uint32_t point_release(void *self) { return ctrl_release(((Point *)self)-
 static HRESULT Advise(void *self, void *sink, int32_t *cookie)
 {
     Point *p = self;
-    pthread_mutex_lock(&lock);
     ADDREF(sink);
+    pthread_mutex_lock(&lock);
     p->nsinks = grow(&p->sinks, p->nsinks, sizeof(Sink));
     p->sinks[p->nsinks - 1] = (Sink){sink, ++p->next_cookie};
     *cookie = p->next_cookie;
@@ -537,14 +561,13 @@ static HRESULT Unadvise(void *self, int32_t cookie)
     pthread_mutex_lock(&lock);
     for (int i = 0; i < p->nsinks; i++)
         if (p->sinks[i].cookie == cookie) {
-            void *sink = p->sinks[i].sink;
+            drop(p->sinks[i].sink);
             memmove(&p->sinks[i], &p->sinks[i + 1], (p->nsinks - i - 1) * sizeof(Sink));
             p->nsinks--;
-            RELEASE(sink);
             hr = S_OK;
             break;
         }
-    pthread_mutex_unlock(&lock);
+    unlock_and_release_dropped();
     return hr;
 }
 
@@ -598,16 +621,21 @@ HRESULT CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, const
 static int sinks_of(int source, void **out, int max)
 {
     GUID iid = guid_of(source_iids[source]);
-    int n = 0;
+    void *found[256];
+    int n = 0, count = 0;
     pthread_mutex_lock(&lock);
+    raising++;
     for (Ctrl *c = ctrls; c; c = c->next)
-        for (int i = 0; i < c->points[source].nsinks && n < max; i++) {
-            void *sink = c->points[source].sinks[i].sink;
-            if (((QueryInterfaceFn)VTBL(sink)[0])(sink, &iid, &out[n]) == S_OK)
-                n++;
-        }
+        for (int i = 0; i < c->points[source].nsinks && n < max; i++)
+            found[n++] = c->points[source].sinks[i].sink;
     pthread_mutex_unlock(&lock);
-    return n;
+    for (int i = 0; i < n; i++)
+        if (((QueryInterfaceFn)VTBL(found[i])[0])(found[i], &iid, &out[count]) == S_OK)
+            count++;
+    pthread_mutex_lock(&lock);
+    raising--;
+    unlock_and_release_dropped();
+    return count;
 }
 
 #define RAISE(source, slot, signature, ...)                                        \
