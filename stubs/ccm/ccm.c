@@ -178,10 +178,12 @@ static void drop(void *sink) /* with the lock held */
 
 static void unlock_and_release_dropped(void)
 {
-    void **list = raising ? NULL : dropped;
-    int n = raising ? 0 : ndropped;
-    if (!raising)
+    void **list = NULL;
+    int n = 0;
+    if (!raising) {
+        list = dropped, n = ndropped;
         dropped = NULL, ndropped = 0;
+    }
     pthread_mutex_unlock(&lock);
     for (int i = 0; i < n; i++)
         RELEASE(list[i]);
