@@ -91,7 +91,7 @@ namespace Obrotro.CCM.ClientLibrary
     {
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void RemoteCreateInstance([In] ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] out object ppvObject);
+        public virtual extern void RemoteCreateInstance([In, MarshalAs(UnmanagedType.IUnknown)] object pUnkOuter, [In] ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] out object ppvObject);
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void RemoteLockServer([In] int fLock);
 

@@ -457,7 +457,7 @@ namespace Obrotro.CCM.ClientLibrary
 
                 var reportSize = Marshal.SizeOf<CCM_CONNECTION_STRENGTH_METRICS_REPORT>();
                 // This reads the array address out of the slot. The slot itself is not the array.
-                var firstItem = new IntPtr(*(long*)pReports.ToPointer());
+                var firstItem = *(IntPtr*)pReports.ToPointer();
 
                 for (var i = 0; i < numReports; i++)
                 {

@@ -155,7 +155,7 @@ namespace Obrotro.CCM.ClientLibrary
     internal interface IClassFactory
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
-        void RemoteCreateInstance([In] ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] out object ppvObject);
+        void RemoteCreateInstance([In, MarshalAs(UnmanagedType.IUnknown)] object pUnkOuter, [In] ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] out object ppvObject);
 
         /// <summary>
         /// A nonzero value locks the server in memory and zero releases it, so each lock needs a

@@ -1,11 +1,11 @@
 /*
  * Stand-in for the CCM COM server, the native component of the client that hosts remote sessions.
  * That server does not exist on Linux; this file is not it. Built as libole32.so, it answers the
- * CoCreateInstance that Mono calls for CCMCtrlClass and ConnectionCtrlClass, implements only the
- * members that the library calls (every other vtable slot answers E_NOTIMPL), and exports the
- * host's side (CcmHost_*) that the example and the tests call: launching sessions, adding
- * connection strength reports, reading what was posted, and raising events. Every result comes
- * from what the host side or the library handed it.
+ * CoCreateInstance that Mono calls for CCMCtrlClass, ConnectionCtrlClass and CCMCtrlFactoryClass
+ * (a class factory of CCM controls), implements only the members that the library calls (every
+ * other vtable slot answers E_NOTIMPL), and exports the host's side (CcmHost_*) that the example
+ * and the tests call: launching sessions, adding connection strength reports, reading what was
+ * posted, and raising events. Every result comes from what the host side or the library handed it.
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -27,10 +27,13 @@ typedef struct { uint32_t a; uint16_t b, c; uint8_t d[8]; } GUID;
 #define E_INVALIDARG ((HRESULT)0x80070057)
 #define REGDB_E_CLASSNOTREG ((HRESULT)0x80040154)
 #define CONNECT_E_NOCONNECTION ((HRESULT)0x80040200)
+#define CLASS_E_NOAGGREGATION ((HRESULT)0x80040110)
 
 #define IID_IUNKNOWN "00000000-0000-0000-C000-000000000046"
 #define CLSID_CCMCTRL "A87FE8ED-0B20-4D00-B497-D1B54F176231"
 #define CLSID_CONNECTIONCTRL "BDEE5C39-0A61-464D-BF64-AA16275BF1C4"
+#define CLSID_CCMCTRLFACTORY "D085A4AB-CAB1-4729-9DF8-FCEEDDBD19E4"
+#define IID_ICLASSFACTORY "00000001-0000-0000-C000-000000000046"
 #define IID_ICCMCTRL "5F6A8DB8-51DF-413D-946C-F424A3168C35"
 #define IID_ICCMCTRL2 "9C25DF55-32BE-46E6-A0BE-844F4C937651" /* also CCMCtrl */
 #define IID_ICONNECTIONPOINTCONTAINER "B196B284-BAB4-101A-B69C-00AA00341D07"
@@ -598,6 +601,29 @@ static Ctrl *ctrl_new(void)
     return c;
 }
 
+/* ---- The class factory (CCMCtrlFactoryClass): it creates CCM controls ---- */
+
+/* One factory for the whole process, never freed, so it counts no references. */
+static void **factory_vtbl;
+
+static HRESULT factory_qi(void *self, const GUID *iid, void **ppv)
+{
+    *ppv = guid_is(iid, IID_IUNKNOWN) || guid_is(iid, IID_ICLASSFACTORY) ? self : NULL;
+    return *ppv ? S_OK : E_NOINTERFACE;
+}
+
+static uint32_t factory_ref(void *self) { return 1; }
+
+static HRESULT CreateInstance(void *self, void *outer, const GUID *iid, void **ppv)
+{
+    if (outer)
+        return CLASS_E_NOAGGREGATION;
+    Ctrl *c = ctrl_new();
+    HRESULT hr = ctrl_qi(c, iid, ppv);
+    ctrl_release(c);
+    return hr;
+}
+
 HRESULT CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, const GUID *iid, void **ppv)
 {
     HRESULT hr;
@@ -611,6 +637,12 @@ HRESULT CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, const
         last_created_conn = c;
         hr = conn_qi(c, iid, ppv);
         conn_release(c);
+    } else if (guid_is(clsid, CLSID_CCMCTRLFACTORY)) {
+        if (!factory_vtbl) {
+            factory_vtbl = vtable(5, factory_qi, factory_ref, factory_ref);
+            factory_vtbl[3] = CreateInstance;
+        }
+        hr = factory_qi(&factory_vtbl, iid, ppv);
     } else {
         hr = REGDB_E_CLASSNOTREG;
     }
