@@ -629,9 +629,7 @@ HRESULT CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, const
     HRESULT hr;
     *ppv = NULL;
     if (guid_is(clsid, CLSID_CCMCTRL)) {
-        Ctrl *c = ctrl_new();
-        hr = ctrl_qi(c, iid, ppv);
-        ctrl_release(c);
+        hr = CreateInstance(NULL, NULL, iid, ppv);
     } else if (guid_is(clsid, CLSID_CONNECTIONCTRL)) {
         Conn *c = conn_new();
         last_created_conn = c;
