@@ -28,10 +28,8 @@ namespace Obrotro.CCM.ClientLibrary
     /// </summary>
     private void Init()
     {
-      IConnectionPoint ppCP = (IConnectionPoint) null;
       Guid riid = new Guid("{8788a9f7-3da4-48ff-b2ab-0d89c98c474f}");
-      ((IConnectionPointContainer) this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out ppCP);
-      this.m_ConnectionPoint = ppCP;
+      ((IConnectionPointContainer) this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out this.m_ConnectionPoint);
       this.m_aEventSinkHelpers = new ArrayList();
     }
 
@@ -44,22 +42,21 @@ namespace Obrotro.CCM.ClientLibrary
         {
           // Every accessor locks this same object, so list changes and Advise or Unadvise calls
           // never interleave.
-          Monitor.Enter((object) this, ref lockTaken);
+          Monitor.Enter(this, ref lockTaken);
           if (this.m_ConnectionPoint == null)
             this.Init();
           ICCMEvents_SinkHelper iccmEventsSinkHelper = new ICCMEvents_SinkHelper();
-          int pdwCookie = 0;
           // Advise runs before the sink is recorded. If it throws, nothing is added to the list,
           // but a connection point created by Init stays cached.
-          this.m_ConnectionPoint.Advise((object) iccmEventsSinkHelper, out pdwCookie);
+          this.m_ConnectionPoint.Advise(iccmEventsSinkHelper, out int pdwCookie);
           iccmEventsSinkHelper.m_dwCookie = pdwCookie;
           iccmEventsSinkHelper.m_OnConnectionStrengthMetricsEventDelegate = value;
-          this.m_aEventSinkHelpers.Add((object) iccmEventsSinkHelper);
+          this.m_aEventSinkHelpers.Add(iccmEventsSinkHelper);
         }
         finally
         {
           if (lockTaken)
-            Monitor.Exit((object) this);
+            Monitor.Exit(this);
         }
       }
       // Only the first sink whose delegate equals the value is removed, so a handler added twice
@@ -69,7 +66,7 @@ namespace Obrotro.CCM.ClientLibrary
         bool lockTaken = false;
         try
         {
-          Monitor.Enter((object) this, ref lockTaken);
+          Monitor.Enter(this, ref lockTaken);
           // The list is null when nothing was ever added or after the last sink was removed, and
           // in that case removing an unknown handler does nothing.
           if (this.m_aEventSinkHelpers == null)
@@ -83,7 +80,7 @@ namespace Obrotro.CCM.ClientLibrary
             ICCMEvents_SinkHelper aEventSinkHelper = (ICCMEvents_SinkHelper) this.m_aEventSinkHelpers[index];
             // Sinks that were advised for the other event have a null delegate here and are
             // skipped.
-            if (aEventSinkHelper.m_OnConnectionStrengthMetricsEventDelegate != null && aEventSinkHelper.m_OnConnectionStrengthMetricsEventDelegate.Equals((object) value))
+            if (aEventSinkHelper.m_OnConnectionStrengthMetricsEventDelegate != null && aEventSinkHelper.m_OnConnectionStrengthMetricsEventDelegate.Equals(value))
             {
               // The sink is taken out of the list before Unadvise, so if Unadvise throws, the list
               // no longer refers to that cookie.
@@ -93,9 +90,9 @@ namespace Obrotro.CCM.ClientLibrary
               // The connection point is then released and the next add calls Init again.
               if (count <= 1)
               {
-                Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
-                this.m_ConnectionPoint = (IConnectionPoint) null;
-                this.m_aEventSinkHelpers = (ArrayList) null;
+                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                this.m_ConnectionPoint = null;
+                this.m_aEventSinkHelpers = null;
                 break;
               }
               break;
@@ -107,7 +104,7 @@ namespace Obrotro.CCM.ClientLibrary
         finally
         {
           if (lockTaken)
-            Monitor.Exit((object) this);
+            Monitor.Exit(this);
         }
       }
     }
@@ -123,20 +120,19 @@ namespace Obrotro.CCM.ClientLibrary
         bool lockTaken = false;
         try
         {
-          Monitor.Enter((object) this, ref lockTaken);
+          Monitor.Enter(this, ref lockTaken);
           if (this.m_ConnectionPoint == null)
             this.Init();
           ICCMEvents_SinkHelper iccmEventsSinkHelper = new ICCMEvents_SinkHelper();
-          int pdwCookie = 0;
-          this.m_ConnectionPoint.Advise((object) iccmEventsSinkHelper, out pdwCookie);
+          this.m_ConnectionPoint.Advise(iccmEventsSinkHelper, out int pdwCookie);
           iccmEventsSinkHelper.m_dwCookie = pdwCookie;
           iccmEventsSinkHelper.m_OnConnectionStrengthNotificationEventDelegate = value;
-          this.m_aEventSinkHelpers.Add((object) iccmEventsSinkHelper);
+          this.m_aEventSinkHelpers.Add(iccmEventsSinkHelper);
         }
         finally
         {
           if (lockTaken)
-            Monitor.Exit((object) this);
+            Monitor.Exit(this);
         }
       }
       remove
@@ -144,7 +140,7 @@ namespace Obrotro.CCM.ClientLibrary
         bool lockTaken = false;
         try
         {
-          Monitor.Enter((object) this, ref lockTaken);
+          Monitor.Enter(this, ref lockTaken);
           if (this.m_aEventSinkHelpers == null)
             return;
           int count = this.m_aEventSinkHelpers.Count;
@@ -156,15 +152,15 @@ namespace Obrotro.CCM.ClientLibrary
             ICCMEvents_SinkHelper aEventSinkHelper = (ICCMEvents_SinkHelper) this.m_aEventSinkHelpers[index];
             // Sinks that were advised for the metrics event have a null delegate here and are
             // skipped.
-            if (aEventSinkHelper.m_OnConnectionStrengthNotificationEventDelegate != null && aEventSinkHelper.m_OnConnectionStrengthNotificationEventDelegate.Equals((object) value))
+            if (aEventSinkHelper.m_OnConnectionStrengthNotificationEventDelegate != null && aEventSinkHelper.m_OnConnectionStrengthNotificationEventDelegate.Equals(value))
             {
               this.m_aEventSinkHelpers.RemoveAt(index);
               this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
               if (count <= 1)
               {
-                Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
-                this.m_ConnectionPoint = (IConnectionPoint) null;
-                this.m_aEventSinkHelpers = (ArrayList) null;
+                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                this.m_ConnectionPoint = null;
+                this.m_aEventSinkHelpers = null;
                 break;
               }
               break;
@@ -176,7 +172,7 @@ namespace Obrotro.CCM.ClientLibrary
         finally
         {
           if (lockTaken)
-            Monitor.Exit((object) this);
+            Monitor.Exit(this);
         }
       }
     }
@@ -185,9 +181,9 @@ namespace Obrotro.CCM.ClientLibrary
     /// The argument must implement IConnectionPointContainer, otherwise the cast throws here rather
     /// than on the first add.
     /// </summary>
-    public ICCMEvents_EventProvider(object P_0)
+    public ICCMEvents_EventProvider(object connectionPointContainer)
     {
-      this.m_wkConnectionPointContainer = new WeakReference((object) (IConnectionPointContainer) P_0, false);
+      this.m_wkConnectionPointContainer = new WeakReference((IConnectionPointContainer) connectionPointContainer, false);
     }
 
     /// <summary>
@@ -199,7 +195,7 @@ namespace Obrotro.CCM.ClientLibrary
       bool lockTaken = false;
       try
       {
-        Monitor.Enter((object) this, ref lockTaken);
+        Monitor.Enter(this, ref lockTaken);
         // With no connection point there are no advised sinks, so there is nothing to release.
         if (this.m_ConnectionPoint == null)
           return;
@@ -217,15 +213,15 @@ namespace Obrotro.CCM.ClientLibrary
         }
         // Fields are not reset after the release, so a later add finds a non-null connection point
         // and skips Init.
-        Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+        Marshal.ReleaseComObject(this.m_ConnectionPoint);
       }
-      catch (Exception ex)
+      catch (Exception)
       {
       }
       finally
       {
         if (lockTaken)
-          Monitor.Exit((object) this);
+          Monitor.Exit(this);
       }
     }
 
@@ -236,7 +232,7 @@ namespace Obrotro.CCM.ClientLibrary
     public void Dispose()
     {
       this.Finalize();
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
 }

@@ -23,10 +23,8 @@ namespace Obrotro.CCM.ClientLibrary
     /// </summary>
     private void Init()
     {
-      IConnectionPoint ppCP = (IConnectionPoint) null;
       Guid riid = new Guid("{90c733dc-157f-4fff-a611-60c6ecec1d59}");
-      ((IConnectionPointContainer) this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out ppCP);
-      this.m_ConnectionPoint = ppCP;
+      ((IConnectionPointContainer) this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out this.m_ConnectionPoint);
       this.m_aEventSinkHelpers = new ArrayList();
     }
 
@@ -37,22 +35,21 @@ namespace Obrotro.CCM.ClientLibrary
         bool lockTaken = false;
         try
         {
-          Monitor.Enter((object) this, ref lockTaken);
+          Monitor.Enter(this, ref lockTaken);
           if (this.m_ConnectionPoint == null)
             this.Init();
           IEvents_AzureADSSOn_SinkHelper azureAdssOnSinkHelper = new IEvents_AzureADSSOn_SinkHelper();
-          int pdwCookie = 0;
           // The cookie is stored only after Advise succeeds, and a failure leaves the list
           // unchanged.
-          this.m_ConnectionPoint.Advise((object) azureAdssOnSinkHelper, out pdwCookie);
+          this.m_ConnectionPoint.Advise(azureAdssOnSinkHelper, out int pdwCookie);
           azureAdssOnSinkHelper.m_dwCookie = pdwCookie;
           azureAdssOnSinkHelper.m_OnAzureADSSOnEventDelegate = value;
-          this.m_aEventSinkHelpers.Add((object) azureAdssOnSinkHelper);
+          this.m_aEventSinkHelpers.Add(azureAdssOnSinkHelper);
         }
         finally
         {
           if (lockTaken)
-            Monitor.Exit((object) this);
+            Monitor.Exit(this);
         }
       }
       remove
@@ -60,7 +57,7 @@ namespace Obrotro.CCM.ClientLibrary
         bool lockTaken = false;
         try
         {
-          Monitor.Enter((object) this, ref lockTaken);
+          Monitor.Enter(this, ref lockTaken);
           if (this.m_aEventSinkHelpers == null)
             return;
           int count = this.m_aEventSinkHelpers.Count;
@@ -72,7 +69,7 @@ namespace Obrotro.CCM.ClientLibrary
             IEvents_AzureADSSOn_SinkHelper aEventSinkHelper = (IEvents_AzureADSSOn_SinkHelper) this.m_aEventSinkHelpers[index];
             // Only the first equal delegate is removed per call, so duplicates need one remove
             // each.
-            if (aEventSinkHelper.m_OnAzureADSSOnEventDelegate != null && aEventSinkHelper.m_OnAzureADSSOnEventDelegate.Equals((object) value))
+            if (aEventSinkHelper.m_OnAzureADSSOnEventDelegate != null && aEventSinkHelper.m_OnAzureADSSOnEventDelegate.Equals(value))
             {
               this.m_aEventSinkHelpers.RemoveAt(index);
               this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
@@ -80,9 +77,9 @@ namespace Obrotro.CCM.ClientLibrary
               // means the next add looks up the connection point again.
               if (count <= 1)
               {
-                Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
-                this.m_ConnectionPoint = (IConnectionPoint) null;
-                this.m_aEventSinkHelpers = (ArrayList) null;
+                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                this.m_ConnectionPoint = null;
+                this.m_aEventSinkHelpers = null;
                 break;
               }
               break;
@@ -94,14 +91,14 @@ namespace Obrotro.CCM.ClientLibrary
         finally
         {
           if (lockTaken)
-            Monitor.Exit((object) this);
+            Monitor.Exit(this);
         }
       }
     }
 
-    public IEvents_AzureADSSOn_EventProvider(object P_0)
+    public IEvents_AzureADSSOn_EventProvider(object connectionPointContainer)
     {
-      this.m_wkConnectionPointContainer = new WeakReference((object) (IConnectionPointContainer) P_0, false);
+      this.m_wkConnectionPointContainer = new WeakReference((IConnectionPointContainer) connectionPointContainer, false);
     }
 
     /// <summary>
@@ -113,7 +110,7 @@ namespace Obrotro.CCM.ClientLibrary
       bool lockTaken = false;
       try
       {
-        Monitor.Enter((object) this, ref lockTaken);
+        Monitor.Enter(this, ref lockTaken);
         if (this.m_ConnectionPoint == null)
           return;
         int count = this.m_aEventSinkHelpers.Count;
@@ -128,22 +125,22 @@ namespace Obrotro.CCM.ClientLibrary
           }
           while (index < count);
         }
-        Marshal.ReleaseComObject((object) this.m_ConnectionPoint);
+        Marshal.ReleaseComObject(this.m_ConnectionPoint);
       }
-      catch (Exception ex)
+      catch (Exception)
       {
       }
       finally
       {
         if (lockTaken)
-          Monitor.Exit((object) this);
+          Monitor.Exit(this);
       }
     }
 
     public void Dispose()
     {
       this.Finalize();
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
 }
