@@ -19,28 +19,28 @@ namespace Obrotro.CCM.ClientLibrary
     /// </summary>
     public int m_dwCookie;
 
-    public void OnConnectionStrengthMetricsEvent(int EventSeverity, ref CCM_CONNECTION_STRENGTH_METRICS ConnectionStrengthMetrics)
+    public void OnConnectionStrengthMetricsEvent(int hSession, ref CCM_CONNECTION_STRENGTH_METRICS metrics)
     {
       // A sink advised for the notification event also gets metrics callbacks, and those end here
       // because this delegate stays null.
       if (this.m_OnConnectionStrengthMetricsEventDelegate == null)
         return;
-      this.m_OnConnectionStrengthMetricsEventDelegate(EventSeverity, ref ConnectionStrengthMetrics);
+      this.m_OnConnectionStrengthMetricsEventDelegate(hSession, ref metrics);
     }
 
-    public void OnConnectionStrengthNotificationEvent(int EventSeverity, ref CCM_CONNECTION_STRENGTH_NOTIFICATION ConnectionStrengthNotification)
+    public void OnConnectionStrengthNotificationEvent(int hSession, ref CCM_CONNECTION_STRENGTH_NOTIFICATION notification)
     {
       // A sink advised for the metrics event also gets notification callbacks, and those end here.
       if (this.m_OnConnectionStrengthNotificationEventDelegate == null)
         return;
-      this.m_OnConnectionStrengthNotificationEventDelegate(EventSeverity, ref ConnectionStrengthNotification);
+      this.m_OnConnectionStrengthNotificationEventDelegate(hSession, ref notification);
     }
 
     internal ICCMEvents_SinkHelper()
     {
       this.m_dwCookie = 0;
-      this.m_OnConnectionStrengthMetricsEventDelegate = (ICCMEvents_OnConnectionStrengthMetricsEventEventHandler) null;
-      this.m_OnConnectionStrengthNotificationEventDelegate = (ICCMEvents_OnConnectionStrengthNotificationEventEventHandler) null;
+      this.m_OnConnectionStrengthMetricsEventDelegate = null;
+      this.m_OnConnectionStrengthNotificationEventDelegate = null;
     }
   }
 }

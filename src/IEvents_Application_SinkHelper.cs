@@ -18,18 +18,18 @@ namespace Obrotro.CCM.ClientLibrary
     /// </summary>
     public int m_dwCookie;
 
-    public void OnApplicationEvent(int RDClientHandle, int EventSeverity, CCMApplicationEventID EventID)
+    public void OnApplicationEvent(int hSession, int hApplication, CCMApplicationEventID eventID)
     {
       // If the sink is still advised but no delegate is set, the callback is ignored.
       if (this.m_OnApplicationEventDelegate == null)
         return;
-      this.m_OnApplicationEventDelegate(RDClientHandle, EventSeverity, EventID);
+      this.m_OnApplicationEventDelegate(hSession, hApplication, eventID);
     }
 
     internal IEvents_Application_SinkHelper()
     {
       this.m_dwCookie = 0;
-      this.m_OnApplicationEventDelegate = (IEvents_Application_OnApplicationEventEventHandler) null;
+      this.m_OnApplicationEventDelegate = null;
     }
   }
 }

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices.ComTypes;
 namespace Obrotro.CCM.ClientLibrary
 {
   /// <summary>
-  /// One sink is advised per handler, and each callback carries the client handle and the event id.
+  /// One sink is advised per handler, and each callback carries the connection handle and the event id.
   /// </summary>
   [ClassInterface(ClassInterfaceType.None)]
   [TypeLibType(TypeLibTypeFlags.FHidden)]
@@ -14,18 +14,18 @@ namespace Obrotro.CCM.ClientLibrary
     public IEvents_ConnectionCtrl_OnConnectionCtrlEventEventHandler m_OnConnectionCtrlEventDelegate;
     public int m_dwCookie;
 
-    public void OnConnectionCtrlEvent(int RDClientHandle, CCMClientEventID EventID)
+    public void OnConnectionCtrlEvent(int hConnection, CCMClientEventID eventID)
     {
       // If no delegate is set, the callback is dropped.
       if (this.m_OnConnectionCtrlEventDelegate == null)
         return;
-      this.m_OnConnectionCtrlEventDelegate(RDClientHandle, EventID);
+      this.m_OnConnectionCtrlEventDelegate(hConnection, eventID);
     }
 
     internal IEvents_ConnectionCtrl_SinkHelper()
     {
       this.m_dwCookie = 0;
-      this.m_OnConnectionCtrlEventDelegate = (IEvents_ConnectionCtrl_OnConnectionCtrlEventEventHandler) null;
+      this.m_OnConnectionCtrlEventDelegate = null;
     }
   }
 }

@@ -27,7 +27,7 @@ namespace Obrotro.CCM.ClientLibrary
     internal IEvents_ConnectionLease_SinkHelper()
     {
       this.m_dwCookie = 0;
-      this.m_OnConnectionLeaseEventDelegate = (IEvents_ConnectionLease_OnConnectionLeaseEventEventHandler) null;
+      this.m_OnConnectionLeaseEventDelegate = null;
     }
   }
 }

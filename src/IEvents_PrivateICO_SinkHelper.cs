@@ -5,8 +5,7 @@ using System.Runtime.InteropServices.ComTypes;
 namespace Obrotro.CCM.ClientLibrary
 {
   /// <summary>
-  /// One sink is advised per handler, and callbacks are keyed by the station id, not by a client
-  /// handle.
+  /// One sink is advised per handler, and each callback carries the session handle and the event id.
   /// </summary>
   [ClassInterface(ClassInterfaceType.None)]
   [TypeLibType(TypeLibTypeFlags.FHidden)]
@@ -15,18 +14,18 @@ namespace Obrotro.CCM.ClientLibrary
     public IEvents_PrivateICO_OnPrivateICOEventEventHandler m_OnPrivateICOEventDelegate;
     public int m_dwCookie;
 
-    public void OnPrivateICOEvent(int WinStationId, CCMPrivateICOEventID EventID)
+    public void OnPrivateICOEvent(int hSession, CCMPrivateICOEventID eventID)
     {
       // If no delegate is set, the callback is dropped.
       if (this.m_OnPrivateICOEventDelegate == null)
         return;
-      this.m_OnPrivateICOEventDelegate(WinStationId, EventID);
+      this.m_OnPrivateICOEventDelegate(hSession, eventID);
     }
 
     internal IEvents_PrivateICO_SinkHelper()
     {
       this.m_dwCookie = 0;
-      this.m_OnPrivateICOEventDelegate = (IEvents_PrivateICO_OnPrivateICOEventEventHandler) null;
+      this.m_OnPrivateICOEventDelegate = null;
     }
   }
 }
