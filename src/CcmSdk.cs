@@ -86,7 +86,7 @@ namespace Obrotro.CCM.ClientLibrary
 
             // A new thread with no apartment set defaults to MTA in .NET. Join blocks until
             // initialization has finished.
-            var thread = new System.Threading.Thread(Initialize);
+            var thread = new Thread(Initialize);
             thread.Start();
             thread.Join();
 
