@@ -10,9 +10,7 @@ namespace Obrotro.CCM.ClientLibrary ;
 [Guid("DAE32A9F-DC07-4EE1-8EB1-944E060694F4")]
 [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 [ComConversionLoss]
-#pragma warning disable CS8981
 interface IConnectionCtrl_PrivateICO
-#pragma warning restore CS8981
 {
     /// <summary>
     /// pData is passed by reference to its first byte, so callers pass the first element of a
